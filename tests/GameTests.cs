@@ -15,8 +15,8 @@ namespace PMORemade.Tests
         [Theory]
         [InlineData(5000, null, true)]
         [InlineData(null, 5000, true)]
-        [InlineData(500, null, false)]
-        [InlineData(null, 31000, false)]
+        [InlineData(500, 500, false)]
+        [InlineData(31000, 31000, false)]
         public void ACrimeRecordLapsesSoonAfterADeathOrArrest(int? deathAgo, int? arrestAgo, bool voided)
         {
             Function.LastDeath = deathAgo.HasValue ? DateTime.Now.AddMilliseconds(-deathAgo.Value) : (DateTime?)null;
