@@ -7,13 +7,13 @@ namespace PMORemade
 {
     internal class WitnessHandler
     {
-        private DateTime old { get; set; }
+        private DateTime ExpiresAt { get; set; }
         public Ped Witness { get; }
         public int autohash { get; }
 
-        public WitnessHandler(DateTime old, Ped ped, int autohash)
+        public WitnessHandler(DateTime expiresAt, Ped ped, int autohash)
         {
-            this.old = old;
+            this.ExpiresAt = expiresAt;
             this.Witness = ped;
             // Marks the ped persistent so the game keeps it in the world while it is tracked.
             ped.IsPersistent = true;
@@ -25,7 +25,7 @@ namespace PMORemade
         /// </summary>
         public bool HasVoided()
         {
-            return old < DateTime.Now;
+            return ExpiresAt < DateTime.Now;
         }
     }
 }
