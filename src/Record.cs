@@ -19,7 +19,7 @@ namespace PMORemade
         public Record(int expiresOnGameDay)
         {
             // MaxValue keeps the wall-clock check from ever voiding a day-based record.
-            this.expiresAt = System.DateTime.MaxValue;
+            this.expiresAt = DateTime.MaxValue;
             this.expiresOnGameDay = expiresOnGameDay;
         }
 
@@ -29,7 +29,7 @@ namespace PMORemade
             int sinceArrest = Function.Call<int>(Hash._GET_TIME_SINCE_LAST_ARREST);
             // A negative day means the record has no in-game expiry and only the wall-clock time
             // can void it.
-            bool expired = (expiresOnGameDay >= 0) ? PMORemadeMain.CurrentGameDay >= expiresOnGameDay : false;
+            bool expired = expiresOnGameDay >= 0 && PMORemadeMain.CurrentGameDay >= expiresOnGameDay;
             // A death or arrest voids the record only between 1 and 30 seconds after it happened.
             bool voided = (sinceDeath > 1000 && sinceDeath < 30000) || (sinceArrest > 1000 && sinceArrest < 30000) || expiresAt < DateTime.Now;
             return voided || expired;
